@@ -102,7 +102,7 @@ public class ProfileManager : MonoBehaviour
 
     /// <summary>
     /// Builds the display name of the selected slot's chapter from chapterNumber, e.g. 3 gives
-    /// "Chapter 3". 0 also gives "Chapter 1", and a user outside 1 to 3 changes nothing.
+    /// "Chapter 3". 0 gives "Prologue", and a user outside 1 to 3 changes nothing.
     /// </summary>
     void getChapterName(int user)
     {
@@ -116,7 +116,7 @@ public class ProfileManager : MonoBehaviour
                         break;
 
                     case 0:
-                        user01_chapterName = "Chapter 1";
+                        user01_chapterName = "Prologue";
                         break;
                     default:
                         user01_chapterName = ("Chapter " + chapterNumber);
@@ -133,7 +133,7 @@ public class ProfileManager : MonoBehaviour
                         break;
 
                     case 0:
-                        user02_chapterName = "Chapter 1";
+                        user02_chapterName = "Prologue";
                         break;
                     default:
                         user02_chapterName = ("Chapter " + chapterNumber);
@@ -149,7 +149,7 @@ public class ProfileManager : MonoBehaviour
                         break;
 
                     case 0:
-                        user03_chapterName = "Chapter 1";
+                        user03_chapterName = "Prologue";
                         break;
                     default:
                         user03_chapterName = ("Chapter " + chapterNumber);

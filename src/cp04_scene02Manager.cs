@@ -1,5 +1,4 @@
 using UnityEngine;
-using TouchScript.Gestures;
 using UnityEngine.UI;
 
 //..............................MAIN PROGRAM.......................................

@@ -272,12 +272,14 @@ public class dailogTrigger : MonoBehaviour
     }
     
     /// <summary>
-    /// Fires for any collider leaving, not just the player; iCharacter and iAnimClip are not reset
-    /// here, unlike on a normal finish.
+    /// Fires for any collider leaving, not just the player; resets every index, as a normal finish
+    /// does.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
         iInfoText = 0;
+        iCharacter = 0;
+        iAnimClip = 0;
         iNameText = 0;
         iFaceMask = 0;
         iFaceCamera = 0;

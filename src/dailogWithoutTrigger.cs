@@ -128,10 +128,11 @@ public class dailogWithoutTrigger : MonoBehaviour
             cFaceCamera.gameObject.transform.position = tFaceCamera[iFaceCamera].position;
             cFaceCamera.gameObject.transform.rotation = tFaceCamera[iFaceCamera].rotation;
 
-            // Only "renderKakRos" and "renderOpah" single-layer masks get size 20 here; every
-            // other mask uses 14.
+            // Only "renderKakRos", "renderOpah" and "renderJenin" single-layer masks get size 20,
+            // as in dailogTrigger; every other mask uses 14.
             if (cFaceCamera.cullingMask == 1<<LayerMask.NameToLayer("renderKakRos") ||
-                cFaceCamera.cullingMask == 1<<LayerMask.NameToLayer("renderOpah"))
+                cFaceCamera.cullingMask == 1<<LayerMask.NameToLayer("renderOpah") ||
+                cFaceCamera.cullingMask == 1<<LayerMask.NameToLayer("renderJenin"))
             {
                 cFaceCamera.orthographicSize = 20.0f;
             }

@@ -68,7 +68,7 @@ public class triggerCleanUpRoom : MonoBehaviour
         {
             // Text follows LanguageManager, unlike the other dialogue scripts, which read
             // SplashScreenManager.setLanguage.
-            if (LanguageManager.language == Language.Malay)
+            if (LanguageManager.language == Language.BahasaMalaysia)
             {
                 dialogueText.text = dialogueSentenceBM[dialogueNum];
             }

@@ -1,0 +1,121 @@
+// Stand-in for Unity's animation, audio, particles and rendering (Animator, AudioClip,
+// AudioSource, ParticleSystem, Renderer, Material): nothing is drawn or heard; each keeps what it
+// is told so a run can read it back.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        // Read back by the host: every trigger set, in order, and the parameters' values.
+        public readonly List<string> triggers = new List<string>();
+        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed = 1f;
+
+        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
+        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; private set; }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public float time;
+        bool playing;
+        static bool ticking;
+
+        // Read back by the host: every clip this source started, PlayOneShot included.
+        public readonly List<AudioClip> played = new List<AudioClip>();
+
+        public bool isPlaying { get { return playing; } }
+
+        public void Play()
+        {
+            if (clip == null) return;
+            if (!ticking) { ticking = true; Host.frameTick += Tick; }
+            playing = true; time = 0f; played.Add(clip);
+        }
+        public void Stop() { playing = false; time = 0f; }
+        public void Pause() { playing = false; }
+        public void PlayOneShot(AudioClip oneShot) { played.Add(oneShot); }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale) { played.Add(oneShot); }
+
+        // A clip that is not looping stops once its length has played.
+        static void Tick()
+        {
+            foreach (GameObject go in Host.Objects())
+                foreach (AudioSource s in go.GetComponents<AudioSource>())
+                {
+                    if (!s.playing) continue;
+                    s.time += Time.deltaTime * s.pitch;
+                    if (s.time >= s.clip.length)
+                    {
+                        if (s.loop) s.time -= s.clip.length; else { s.playing = false; s.time = 0f; }
+                    }
+                }
+        }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        float rate = 10f;
+        bool emitting = true;
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+
+        public EmissionModule emission { get { return new EmissionModule(this); } }
+
+        public struct MinMaxCurve
+        {
+            public float constant;
+            public MinMaxCurve(float constant) { this.constant = constant; }
+            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+        }
+
+        // Like Unity's, a handle: setting it on a copy changes the system.
+        public struct EmissionModule
+        {
+            readonly ParticleSystem system;
+            internal EmissionModule(ParticleSystem system) { this.system = system; }
+            public MinMaxCurve rateOverTime { get { return system.rate; } set { system.rate = value.constant; } }
+            public bool enabled { get { return system.emitting; } set { system.emitting = value; } }
+        }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Vector2 mainTextureOffset;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        Material instance;
+        public Material material
+        {
+            get { if (instance == null) instance = new Material(); return instance; }
+            set { instance = value; }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+}
