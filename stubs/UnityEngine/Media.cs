@@ -47,6 +47,7 @@ namespace UnityEngine
 
         public void Play()
         {
+            playing = false;
             if (clip == null) return;
             if (!ticking) { ticking = true; Host.frameTick += Tick; }
             playing = true; time = 0f; played.Add(clip);
