@@ -21,9 +21,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { Scene s = new Scene(); s.name = active; return s; }
         public static void LoadScene(string sceneName) { pending = sceneName; }
 
-        // Host-facing: the scene the host is building now, without a load.
-        public static void SetActiveSceneName(string sceneName) { active = sceneName; }
-
         internal static void ApplyPendingLoad()
         {
             if (pending == null) return;

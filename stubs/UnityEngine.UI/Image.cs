@@ -1,8 +1,5 @@
-// Stand-in for Unity UI's Image (UnityEngine.UI): keeps whether it shows and its colour.
+// Stand-in for Unity UI's Image (UnityEngine.UI): keeps whether it shows.
 namespace UnityEngine.UI
 {
-    public class Image : Behaviour
-    {
-        public Color color = Color.white;
-    }
+    public class Image : Behaviour { }
 }

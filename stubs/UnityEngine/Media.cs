@@ -10,14 +10,10 @@ namespace UnityEngine
         // Read back by the host: every trigger set, in order, and the parameters' values.
         public readonly List<string> triggers = new List<string>();
         public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
 
         public void SetTrigger(string name) { triggers.Add(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
     }
 
     public class AudioClip : Object
@@ -34,7 +30,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         public float pitch = 1f;
         public float time;
         bool playing;
@@ -53,9 +48,7 @@ namespace UnityEngine
             playing = true; time = 0f; played.Add(clip);
         }
         public void Stop() { playing = false; time = 0f; }
-        public void Pause() { playing = false; }
         public void PlayOneShot(AudioClip oneShot) { played.Add(oneShot); }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { played.Add(oneShot); }
 
         // A clip that is not looping stops once its length has played.
         static void Tick()
@@ -75,12 +68,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
         float rate = 10f;
-        bool emitting = true;
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
 
         public EmissionModule emission { get { return new EmissionModule(this); } }
 
@@ -97,7 +85,6 @@ namespace UnityEngine
             readonly ParticleSystem system;
             internal EmissionModule(ParticleSystem system) { this.system = system; }
             public MinMaxCurve rateOverTime { get { return system.rate; } set { system.rate = value.constant; } }
-            public bool enabled { get { return system.emitting; } set { system.emitting = value; } }
         }
     }
 
@@ -109,12 +96,10 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material instance;
         public Material material
         {
             get { if (instance == null) instance = new Material(); return instance; }
-            set { instance = value; }
         }
     }
 

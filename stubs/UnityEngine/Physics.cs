@@ -11,15 +11,12 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public class Collider : Component
@@ -32,7 +29,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             float d;
             if (!enabled || !gameObject.activeInHierarchy || !Intersect(ray, out d) || d > maxDistance) return false;
-            hitInfo.collider = this; hitInfo.distance = d; hitInfo.point = ray.GetPoint(d);
+            hitInfo.collider = this; hitInfo.distance = d;
             return true;
         }
 
@@ -93,30 +90,18 @@ namespace UnityEngine
             foreach (GameObject go in Host.Objects())
                 if (go.activeInHierarchy)
                     foreach (Rigidbody body in go.GetComponents<Rigidbody>())
-                        if (!body.isKinematic) go.transform.position += body.velocity * Time.deltaTime;
+                        go.transform.position += body.velocity * Time.deltaTime;
         }
     }
 
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { VelocityChange = 2 }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
-        public float mass = 1f;
-        public bool isKinematic;
-        public bool useGravity = true;
 
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.VelocityChange: velocity += force; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                default: velocity += force / mass * Time.deltaTime; break;
-            }
-        }
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
     }
 
     public class CharacterController : Collider

@@ -11,10 +11,8 @@ namespace UnityEngine
     {
         static float frameDelta = 0.02f;
 
-        // Set by the host for the coming frames; timeScale scales it, as in Unity.
-        public static float deltaTime { get { return frameDelta * timeScale; } set { frameDelta = value; } }
-        public static float unscaledDeltaTime { get { return frameDelta; } }
-        public static float timeScale = 1f;
+        // Set by the host for the coming frames.
+        public static float deltaTime { get { return frameDelta; } set { frameDelta = value; } }
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
@@ -28,11 +26,11 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            frameDelta = 0.02f; timeScale = 1f; time = 0f; realtimeSinceStartup = 0f; frameCount = 0;
+            frameDelta = 0.02f; time = 0f; realtimeSinceStartup = 0f; frameCount = 0;
         }
     }
 
-    public enum KeyCode { None = 0, Space = 32, Escape = 27, Return = 13 }
+    public enum KeyCode { None = 0, Space = 32 }
 
     public static class Input
     {
@@ -64,10 +62,8 @@ namespace UnityEngine
             mousePosition = Vector3.zero; held.Clear(); heldLastFrame.Clear(); down.Clear(); up.Clear(); axes.Clear();
         }
 
-        public static bool GetMouseButton(int button) { return held.Contains("mouse" + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains("mouse" + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains("mouse" + button); }
-        public static bool GetKey(KeyCode key) { return held.Contains("key" + key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains("key" + key); }
         public static bool GetButton(string buttonName) { return held.Contains("button" + buttonName); }
         public static bool GetButtonDown(string buttonName) { return down.Contains("button" + buttonName); }
@@ -85,7 +81,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
@@ -93,13 +88,10 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> store = new Dictionary<string, object>();
 
-        public static void SetInt(string key, int value) { store[key] = value; }
         public static void SetFloat(string key, float value) { store[key] = value; }
         public static void SetString(string key, string value) { store[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { object v; return store.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { object v; return store.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { object v; return store.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-        public static bool HasKey(string key) { return store.ContainsKey(key); }
         public static void DeleteAll() { store.Clear(); }
         public static void Save() { }
     }
@@ -166,7 +158,7 @@ namespace UnityEngine
         internal static void Reset() { globals.Clear(); }
     }
 
-    public class AsyncOperation : YieldInstruction { public bool isDone { get { return true; } } }
+    public class AsyncOperation : YieldInstruction { }
 
     public static class Resources
     {

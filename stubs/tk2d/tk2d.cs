@@ -10,7 +10,6 @@ public class tk2dSprite : Behaviour
 public class tk2dTextMesh : Behaviour
 {
     public string text = "";
-    public Color color = Color.white;
 
     // The text last committed, as the mesh would show it.
     public string shownText { get; private set; }
