@@ -23,9 +23,7 @@ public class ChapterFourTests : GameTest
     void Common()
     {
         SplashScreenManager.setLanguage = "English"; SoundManager.instance = null;
-        SoundManager s = Add<SoundManager>("Sound"); GameObject g = s.gameObject;
-        s.musicSource = g.AddComponent<AudioSource>(); s.ambienceSource = g.AddComponent<AudioSource>();
-        s.jingleSource = g.AddComponent<AudioSource>(); s.soundSource = g.AddComponent<AudioSource>();
+        BuildSoundManager();
         player = Add<PlayerController>("Player", null, "Player"); player.gameObject.AddComponent<CharacterController>();
         player.walkSpeed = player.runSpeed = player.fTurnSpeed = 10;
         pads = new GameObject[4];

@@ -33,10 +33,7 @@ public class DialogueTests : GameTest
 
     static AudioSource Sound()
     {
-        SoundManager.instance = null;
-        SoundManager s = Add<SoundManager>("SoundManager");
-        s.musicSource = Add<AudioSource>("Music"); s.ambienceSource = Add<AudioSource>("Ambience");
-        s.jingleSource = Add<AudioSource>("Jingle"); return s.soundSource = Add<AudioSource>("Sound");
+        return BuildSoundManager().soundSource;
     }
 
     static GameObject[] Controls() { return Enumerable.Range(0, 4).Select(i => Add<Image>("Control" + i).gameObject).ToArray(); }

@@ -55,6 +55,19 @@ public abstract class GameTest : IDisposable
     protected static void Stay(Component trigger, Component other) { trigger.gameObject.SendMessage("OnTriggerStay", other.GetComponent<Collider>()); }
     protected static void Exit(Component trigger, Component other) { trigger.gameObject.SendMessage("OnTriggerExit", other.GetComponent<Collider>()); }
 
+    // The game's one sound player with its four sources, as the boot scene holds it; scene
+    // managers call it from Awake, so it comes first.
+    protected static SoundManager BuildSoundManager()
+    {
+        SoundManager.instance = null;
+        SoundManager sm = Add<SoundManager>("SoundManager");
+        sm.musicSource = sm.gameObject.AddComponent<AudioSource>();
+        sm.ambienceSource = sm.gameObject.AddComponent<AudioSource>();
+        sm.jingleSource = sm.gameObject.AddComponent<AudioSource>();
+        sm.soundSource = sm.gameObject.AddComponent<AudioSource>();
+        return sm;
+    }
+
     protected static AudioClip Clip(string name, float seconds)
     {
         AudioClip clip = AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);

@@ -291,10 +291,7 @@ public class PlayerAndBoxTests : GameTest
 
     static void Sound()
     {
-        SoundManager.instance = null;
-        SoundManager s = Add<SoundManager>("SoundManager");
-        Func<AudioSource> a = () => s.gameObject.AddComponent<AudioSource>();
-        s.musicSource = a(); s.ambienceSource = a(); s.jingleSource = a(); s.soundSource = a();
+        BuildSoundManager();
     }
 
     // Upin on a wide floor whose top is at y 0.

@@ -261,9 +261,7 @@ public class SceneFlowTests : GameTest
     // The sound manager with its four sources, the GUI camera and the player.
     static PlayerController Base()
     {
-        SoundManager s = Add<SoundManager>("SoundManager");
-        s.musicSource = Add<AudioSource>("Music"); s.ambienceSource = Add<AudioSource>("Ambience");
-        s.jingleSource = Add<AudioSource>("Jingle"); s.soundSource = Add<AudioSource>("Sound");
+        BuildSoundManager();
         gui = Gui();
         return Add<CharacterController>("Player", null, "Player").gameObject.AddComponent<PlayerController>();
     }

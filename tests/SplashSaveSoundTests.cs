@@ -234,16 +234,6 @@ public class SplashSaveSoundTests : GameTest
         return player;
     }
 
-    static SoundManager BuildSoundManager()
-    {
-        SoundManager sm = Add<SoundManager>("SoundManager");
-        sm.musicSource = sm.gameObject.AddComponent<AudioSource>();
-        sm.ambienceSource = sm.gameObject.AddComponent<AudioSource>();
-        sm.jingleSource = sm.gameObject.AddComponent<AudioSource>();
-        sm.soundSource = sm.gameObject.AddComponent<AudioSource>();
-        return sm;
-    }
-
     static T Trigger<T>(string name) where T : Component
     {
         T trigger = Add<T>(name);

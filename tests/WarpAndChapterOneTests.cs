@@ -15,8 +15,7 @@ public class WarpAndChapterOneTests : GameTest
     void Common()
     {
         SoundManager.instance = null; GameManager.instance = null; Warp_CollisionScript.iLevelChange = 0; SplashScreenManager.setLanguage = "English";
-        SoundManager s = Add<SoundManager>("SoundManager");
-        s.musicSource = Add<AudioSource>("M"); s.ambienceSource = Add<AudioSource>("A"); s.jingleSource = Add<AudioSource>("J"); s.soundSource = Add<AudioSource>("S");
+        BuildSoundManager();
         gui = Add<Camera>("GuiCamera"); gui.transform.position = new Vector3(100f, 0f, -10f);
         btn = At(Obj("DailogButton", null, "DailogButton"), 100f);
         ctl = new[] { "JoystickBG", "Joystick", "Jump", "Action" }.Select(n => Add<Image>(n).gameObject).ToArray();
