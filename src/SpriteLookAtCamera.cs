@@ -6,8 +6,7 @@ public class SpriteLookAtCamera : MonoBehaviour
 
     void Update()
     {
-        // Looks along the camera's world position as a direction from the origin, not from this
-        // sprite to the camera.
-        transform.rotation = Quaternion.LookRotation(cameraTransform.position);
+        // Faces along the direction from this sprite to the camera.
+        transform.rotation = Quaternion.LookRotation(cameraTransform.position - transform.position);
     }
 }

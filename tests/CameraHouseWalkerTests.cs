@@ -19,7 +19,7 @@ public class CameraHouseWalkerTests : GameTest
             runner = Add<ThirdPersonCamera_Bandicoot>("Runner"); runner.transform.position = V(0, 50, 0);
             runner.target = player; runner.fOffset = 5f; runner.fRotateX = 30f; runner.fSmooth = 1f;
             track = Add<CameraTrack>("Track"); track.targetPlayer = player; track.transform.position = V(-10, 10, 0);
-            sprite = Add<SpriteLookAtCamera>("Sprite"); sprite.cameraTransform = track.transform;
+            sprite = Add<SpriteLookAtCamera>("Sprite"); sprite.cameraTransform = track.transform; sprite.transform.position = V(30, 5, 30);
             look = Add<CharacterLookAtPlayer>("Opah"); look.targetPlayer = player; look.characterHead = Obj("Head", look.transform);
         });
         Near(V(90, 140, -90), rig.transform.position);
@@ -32,7 +32,9 @@ public class CameraHouseWalkerTests : GameTest
         Near(V(15, 50, 20), runner.transform.position);
         Near(V(30, 0, 0), runner.transform.eulerAngles);
         Near(V(30, 45, 0), track.transform.eulerAngles);
-        Near(V(-10, 10, 0).normalized, sprite.transform.forward);
+        Near(V(-40, 5, -30).normalized, sprite.transform.forward);
+        track.transform.position = V(30, 45, 0); Host.Frame(); // the sprite turns with the camera
+        Near(V(0, 40, -30).normalized, sprite.transform.forward);
 
         Transform head = look.characterHead.transform;
         for (int i = 0; i < 100; i++) { Stay(look, player); Host.Frame(); }
