@@ -3,18 +3,45 @@ using UnityEngine;
 /// <summary>
 /// An action press inside the zone picks the firecracker up: it disappears and the flag is set.
 /// </summary>
-public class GetFireCracker : PlayerActionZone
+public class GetFireCracker : MonoBehaviour
 {
-    [Header("Fire Cracker")]
+    [Header("Player Controller Component")]
+    public PlayerController sPlayerController;
+
+    [Header("Bool")]
+    public bool isInsideTrigger;
     public bool isPickUpFireBall;
+
+    [Header("Game Object")]
     public GameObject goFireCracker;
+
+    void Start()
+    {
+        sPlayerController = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
+    }
 
     void Update()
     {
-        if (isActionInside && !isPickUpFireBall)
+        if (isInsideTrigger && sPlayerController.doAction && !isPickUpFireBall)
         {
             isPickUpFireBall = true;
             goFireCracker.SetActive(false);
+        }
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            isInsideTrigger = true;
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            isInsideTrigger = false;
         }
     }
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Tutorial pages: while isTutorialOut, page iPage shows and a click on its next button turns the
-/// page. Past the last page (iPage == iPageAmount) every page hides and isTutorialOut clears.
+/// page. Past the last page (iPage == iPageAmount) isTutorialOut clears and the last page stays
+/// shown until the scene hides the tutorial.
 /// </summary>
 public class Tutorial : MonoBehaviour
 {
@@ -47,11 +48,12 @@ public class Tutorial : MonoBehaviour
         if (iPage == iPageAmount)
         {
             isTutorialOut = false;
+            return;
         }
 
         for (int i = 0; i < goPage.Length; i++)
         {
-            goPage[i].SetActive(isTutorialOut && i == iPage);
+            goPage[i].SetActive(i == iPage);
         }
     }
 }

@@ -185,12 +185,13 @@ public class CameraHouseWalkerTests : GameTest
     }
 
     [Fact]
-    public void Job31_CoffeeCutsceneFadesMovesTheFiveAndStartsTheDialogue()
+    public void Job31_CoffeeCutsceneFadesMovesTheFiveAndTheDialogueGivesTheControlsBack()
     {
-        Component player = null; TriggerCutSceneCoffee c = null; tk2dSprite square = null;
+        Component player = null; TriggerCutSceneCoffee c = null; tk2dSprite square = null; dailogWithoutTrigger talk = null; Camera gui = null;
         Transform[] who = new Transform[5], spot = new Transform[5];
         Host.Build(() =>
         {
+            BuildSoundManager(); SplashScreenManager.setLanguage = "English";
             player = Player(Vector3.zero);
             for (int i = 0; i < 5; i++) { who[i] = Obj("Character" + i).transform; spot[i] = Point(V(2 * i, 0, 5)); spot[i].rotation = Quaternion.Euler(0f, 180f, 0f); }
             c = Add<TriggerCutSceneCoffee>("TriggerCoffee");
@@ -201,6 +202,15 @@ public class CameraHouseWalkerTests : GameTest
             c.goCameraWalk = Obj("CameraWalk"); c.goCameraTalk = Off("CameraTalk"); c.goDailogWithoutTrigger01 = Off("Dailog01");
             c.sFadeEffects = Add<FadeEffects>("Fade"); square = Add<tk2dSprite>("Square"); square.color = Color.clear;
             c.sFadeEffects.squareSprite = square.gameObject;
+
+            // The dialogue as the scene saves it on its inactive object: to open when shown.
+            talk = c.sDailogWithoutTrigger01 = c.goDailogWithoutTrigger01.AddComponent<dailogWithoutTrigger>(); talk.isBoxOut = talk.isInfoOut = true;
+            talk.cCamGUI = gui = Add<Camera>("GuiCamera"); gui.transform.position = V(0, 500, -10); Add<BoxCollider>("Next", null, "DailogButton").transform.position = V(0, 500, 0);
+            talk.dialogueBlackSquare = Obj("Black"); talk.pauseButton = c.goPauseMenuButton; talk.goController = new[] { c.goJoystickBG, c.goMobileJoystick, c.goJumpButton, c.goActionbutton };
+            talk.aDailogBox = Add<Animator>("Box"); talk.aCharacter = new[] { Add<Animator>("Ipin") }; talk.sAnimTrigger = new[] { "talk" };
+            talk.sInfoTextBM = new[] { "Kopi!" }; talk.sInfoTextEng = new[] { "Coffee!" }; talk.sNameText = new[] { "Ipin" };
+            talk.tk2dInfoText = Add<tk2dTextMesh>("Text"); talk.tk2dNameText = Add<tk2dTextMesh>("Name");
+            talk.lmFaceMask = new LayerMask[1]; talk.cFaceCamera = Add<Camera>("Face"); talk.tFaceCamera = new[] { who[0] };
         });
         Host.Frame();
         Enter(c, player);
@@ -213,7 +223,10 @@ public class CameraHouseWalkerTests : GameTest
         Assert.Equal(0f, square.color.a);
         Assert.Equal("CameraTalk", Shown(c.goCameraWalk, c.goCameraTalk));
         for (int i = 0; i < 5; i++) { Near(spot[i].position, who[i].position); Assert.True(who[i].rotation == spot[i].rotation); }
-        Assert.True(c.isDailogNow && c.goDailogWithoutTrigger01.activeSelf);
+        Assert.True(c.isDailogNow && talk.isBoxOutNow && talk.tk2dInfoText.text == "Coffee!" && talk.tk2dNameText.text == "Ipin");
+        Assert.False(c.goJoystickBG.GetComponent<Image>().enabled || c.goPauseMenuButton.activeSelf);
+        Click(gui, V(0, 500, 0));
+        Assert.True(!talk.gameObject.activeSelf && c.goJoystickBG.GetComponent<Image>().enabled && c.goActionbutton.GetComponent<Image>().enabled && c.goPauseMenuButton.activeSelf);
         Assert.Empty(Host.errors);
     }
 

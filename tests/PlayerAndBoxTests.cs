@@ -89,7 +89,9 @@ public class PlayerAndBoxTests : GameTest
         Assert.True(m.sCameraObjective.goCameraWorld.activeSelf);
         Until(() => m.sTutorial.isTutorialOut);
         Click(gui, NextAt);
+        Assert.True(m.sTutorial.goPage[0].activeSelf); // the last page stays until the scene hides the tutorial
         Until(() => m.goActionbutton.GetComponent<Image>().enabled);
+        Assert.False(m.goGeneralTutorial.activeSelf);
 
         // The yellow box, held by its X handle, pushed onto its target with the stick askew.
         Transform yellow = boxes[0, 0].transform;

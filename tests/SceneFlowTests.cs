@@ -31,7 +31,7 @@ public class SceneFlowTests : GameTest
         Host.Frame();
         Assert.True(On(m.sTutorial.goPage[0]));
         Click(gui, At); Click(gui, At);
-        Assert.True(On(m.goGeneralTutorial) && !Shown(m.goJumpButton));
+        Assert.True(On(m.goGeneralTutorial) && On(m.sTutorial.goPage[1]) && !Shown(m.goJumpButton));
         Until(() => Shown(m.goJumpButton));
         Assert.False(On(m.goGeneralTutorial));
         Assert.Empty(Host.errors);
@@ -206,7 +206,7 @@ public class SceneFlowTests : GameTest
     }
 
     [Fact]
-    public void Tutorial_NextStepsPages_AllHideAfterLast()
+    public void Tutorial_NextStepsPages_LastStaysShownAfterTheEnd()
     {
         Tutorial t = null;
         Host.Build(() => { gui = Gui(); t = Pages(Obj("Tutorial")); });
@@ -218,9 +218,9 @@ public class SceneFlowTests : GameTest
         Click(gui, At);
         Assert.True(t.iPage == 1 && !On(t.goPage[0]) && On(t.goPage[1]));
         Click(gui, At);
-        Assert.False(t.isTutorialOut || On(t.goPage[0]) || On(t.goPage[1]));
-        Click(gui, At);
-        Assert.Equal(2, t.iPage);
+        Assert.True(!t.isTutorialOut && !On(t.goPage[0]) && On(t.goPage[1]));
+        Click(gui, At); // taps stop with the tutorial
+        Assert.True(t.iPage == 2 && On(t.goPage[1]));
     }
 
     // Starts a new FadeSprite every frame until the alpha arrives, as the scripts that fade do.
