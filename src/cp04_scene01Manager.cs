@@ -237,9 +237,13 @@ public class cp04_scene01Manager : MonoBehaviour {
 			break;
 
 			case 6:
-				// Stays in this case and sets the cutscene object active every frame; nothing here
-				// moves past 6.
-				goLoadCutSceneManager.SetActive(true);
+				// Once the closing dialogue has closed, the cutscene object is set active and the
+				// loader started, every frame from then on.
+				if(!sDailogWithoutTrigger02.isInfoOut)
+				{
+					goLoadCutSceneManager.SetActive(true);
+					sLoadLevelWithoutTrigger.isSceneLoader = true;
+				}
 			break;
 
 			case 7:

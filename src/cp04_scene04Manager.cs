@@ -204,8 +204,12 @@ public class cp04_scene04Manager : MonoBehaviour {
 
 		case 7:
 
-			// Runs every frame and stays in this case.
-			goTriggerLoadNextScene.SetActive(true);
+			// Once dialogue 03 has closed, runs every frame and stays in this case.
+			if (sDailogWithoutTrigger03.isInfoOut == false)
+			{
+				goTriggerLoadNextScene.SetActive(true);
+				sLoadLevelWithoutTrigger.isSceneLoader = true;
+			}
 
 			break;
 

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the chapter 4 scene 5 intro: fade, title, tutorial pages, dialogue, then the controls and
-/// hearts are shown for the boss fight.
+/// hearts are shown and the boss fight starts. On the win, stage clear and tap-anywhere show, then
+/// the next scene loads.
 /// </summary>
 public class cp04_scene05Manager : MonoBehaviour {
 
@@ -147,7 +148,6 @@ public class cp04_scene05Manager : MonoBehaviour {
 
 		case 5:
 
-			// Runs once, then iSceneSwitch 6 has no case, so the manager goes idle.
 			goJoystickBG.GetComponent<UnityEngine.UI.Image>().enabled = true;
 			goMobileJoystick.GetComponent<UnityEngine.UI.Image>().enabled = true;
 			goJumpButton.GetComponent<UnityEngine.UI.Image>().enabled = true;
@@ -155,7 +155,31 @@ public class cp04_scene05Manager : MonoBehaviour {
 			goPauseMenuButton.SetActive (true);
 			goHeart.SetActive (true);
 			goHeartEnemy.SetActive (true);
+			sEnemyNew.isStart = true;
 			iSceneSwitch++;
+
+			break;
+
+		case 6:
+
+			// The boss has lost its last heart.
+			if (sEnemyNew.iHeart == 0)
+			{
+				goWinCamera.SetActive(true);
+				goStageClear.SetActive(true);
+				goTapAnywhere.SetActive(true);
+				iSceneSwitch++;
+			}
+
+			break;
+
+		case 7:
+
+			if (sTapAnythere.isLoadBackInGame == true)
+			{
+				goLoadCutSceneManager.SetActive(true);
+				sLoadLevelWithoutTrigger.isSceneLoader = true;
+			}
 
 			break;
 		}

@@ -170,8 +170,9 @@ public class BridgeFriendsPosterTests : GameTest
         Assert.True(pads[0].GetComponent<Image>().enabled);
         foreach (var t in new[] { m.sDailogWithTrigger01, m.sDailogWithTrigger02, m.sDailogWithTrigger03, m.sDailogWithTrigger04 }) { ActIn(t); Next(); }
         Host.Seconds(5.2f); // all four talked to
-        Assert.True(m.sDailogWithoutTrigger02.isBoxOutNow);
-        Assert.True(m.goLoadCutSceneManager.activeSelf);
+        Assert.True(m.sDailogWithoutTrigger02.isBoxOutNow && !m.goLoadCutSceneManager.activeSelf);
+        Next(); Host.Frame(); // the closing talk ends, the cutscene scene loads
+        Assert.True(m == null && SceneManager.GetActiveScene().name == "Next");
         Assert.Empty(Host.errors);
     }
 

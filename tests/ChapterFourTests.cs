@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -141,7 +142,7 @@ public class ChapterFourTests : GameTest
     }
 
     [Fact]
-    public void Job22_VillagersRun_OldManTalks_FriendsLeave_ControlsBack()
+    public void Job22_VillagersRun_OldManTalks_FriendsLeave_TheLastTalkLoadsTheNextScene()
     {
         cp04_scene04Manager m = null; OldManTalk old = null;
         Host.Build(() =>
@@ -161,6 +162,8 @@ public class ChapterFourTests : GameTest
             for (int i = 0; i < 3; i++) { old.sNcpRun[i].enabled = false; old.tNpc[i] = old.sNcpRun[i].gameObject; }
             old.sDailogWithoutTrigger02 = Talk<dailogWithoutTrigger>("Talk02", false); m.goDailogWithoutTrigger02 = old.sDailogWithoutTrigger02.gameObject;
             old.gameObject.SetActive(false);
+            m.sDailogWithoutTrigger03 = Talk<dailogWithoutTrigger>("Talk03", false); m.goDailogWithoutTrigger03 = m.sDailogWithoutTrigger03.gameObject;
+            m.sLoadLevelWithoutTrigger = (m.goTriggerLoadNextScene = Off("LoadNextScene")).AddComponent<LoadLevelWithoutTrigger>(); m.sLoadLevelWithoutTrigger.sLevelName = "Chapter4_05";
         });
 
         Host.Seconds(3.6f); // fade in, title, the villagers run past and hide
@@ -170,30 +173,40 @@ public class ChapterFourTests : GameTest
         Next(); Host.Seconds(1.5f); // the friends run off, Jenin waits at her place
         Assert.Equal(old.tLastPositionJenin.position, old.tJenin.position);
         Assert.True(old.goNpcObject[1].activeSelf && !old.gameObject.activeSelf && Shown());
+        foreach (dailogTriggerBubble b in m.sDailogTriggerBubble) { Act(b); Act(b); } // a word with each friend
+        Host.Seconds(5.1f);
+        Assert.True(m.sDailogWithoutTrigger03.isBoxOutNow && !m.goTriggerLoadNextScene.activeSelf);
+        Next(); Host.Frame();
+        Assert.True(m == null && SceneManager.GetActiveScene().name == "Chapter4_05");
         Assert.Empty(Host.errors);
     }
 
     [Fact]
-    public void Job23_AfterTheIntroAThrownObjectCostsTheBossAHeart()
+    public void Job23_AfterTheIntroThrownObjectsBeatTheBossAndTheNextSceneLoads()
     {
-        cp04_scene05Manager m = null; EnemyNew boss = null;
+        cp04_scene05Manager m = null; EnemyNew boss = null; GameObject tap = null;
         Host.Build(() =>
         {
             Common(); Fighter(); boss = Boss();
-            m = Add<cp04_scene05Manager>("Manager"); Intro(m, false); m.goHeart = Obj("Hearts"); m.goHeartEnemy = Obj("BossHearts");
+            m = Add<cp04_scene05Manager>("Manager"); Intro(m, false); m.goHeart = Obj("Hearts"); m.goHeartEnemy = Obj("BossHearts"); m.sEnemyNew = boss;
             m.sTutorial = Add<Tutorial>("Tutorial"); m.sTutorial.cCamGUI = gui; m.sTutorial.goPage = new[] { Off("Page") };
             m.sTutorial.goNextButton = new[] { button }; m.goGeneralTutorial = m.sTutorial.gameObject;
             m.sDailogWithoutTrigger01 = Talk<dailogWithoutTrigger>("Talk01"); m.goDailogWithoutTrigger01 = m.sDailogWithoutTrigger01.gameObject;
+            m.goWinCamera = Off("WinCamera"); m.goStageClear = Off("StageClear");
+            m.sTapAnythere = (m.goTapAnywhere = Off("TapAnywhere")).AddComponent<TapAnywhereInGame>(); m.sTapAnythere.cCamGUI = gui; m.sTapAnythere.sFadeEffects = m.sFadeEffects;
+            m.sLoadLevelWithoutTrigger = (m.goLoadCutSceneManager = Off("LoadCutScene")).AddComponent<LoadLevelWithoutTrigger>(); m.sLoadLevelWithoutTrigger.sLevelName = "Cutscene";
+            tap = Obj("Tap", null, "TriggerButton"); tap.AddComponent<BoxCollider>(); tap.transform.position = new Vector3(3, 500, 0);
         });
 
         Host.Seconds(3.2f);
         Assert.True(m.sTutorial.isTutorialOut && !m.goHeart.activeSelf);
-        Next(); Host.Seconds(2.3f);
-        Assert.True(m.sDailogWithoutTrigger01.isBoxOutNow);
         Next(); Host.Frame();
-        Assert.True(m.goHeart.activeSelf && m.goHeartEnemy.activeSelf && pause.activeSelf && Shown());
+        Assert.True(m.sTutorial.goPage[0].activeSelf && !boss.isStart); // the last page stays until the scene hides it
+        Host.Seconds(2.3f);
+        Assert.True(m.sDailogWithoutTrigger01.isBoxOutNow && !m.goGeneralTutorial.activeSelf);
+        Next(); Host.Frame();
+        Assert.True(m.goHeart.activeSelf && m.goHeartEnemy.activeSelf && pause.activeSelf && Shown() && boss.isStart);
 
-        boss.isStart = true; // the boss's entrance: no script sets it, its animation does
         Input.SetButton("Action", true); Host.Step(2);
         SpawnThrowObject thrown = Object.FindObjectOfType<SpawnThrowObject>();
         Assert.True(player.rotateOnly && thrower.goThrowLine.activeSelf && thrown.transform.parent == thrower.tThrowPrefab);
@@ -202,6 +215,13 @@ public class ChapterFourTests : GameTest
         Enter(boss, thrown); Enter(thrown, boss); Host.Frame();
         Assert.True(thrown == null && boss.iHeart == 2);
         Assert.Contains("Hit", boss.aEnemy.triggers); Assert.Contains("HeartDamage", boss.aHearts[2].triggers);
+        Assert.False(m.goStageClear.activeSelf);
+
+        BoxCollider ball = Add<BoxCollider>("Ball", null, "ThrowObject"); // two more hits, each after the boss recovers
+        for (int i = 0; i < 2; i++) { Host.Seconds(3.1f); Enter(boss, ball); Host.Frame(); }
+        Assert.True(boss.iHeart == 0 && m.goWinCamera.activeSelf && m.goStageClear.activeSelf && m.goTapAnywhere.activeSelf);
+        Click(gui, tap.transform.position); Host.Seconds(2.5f); // black and back, then the cutscene loads
+        Assert.True(m == null && SceneManager.GetActiveScene().name == "Cutscene");
         Assert.Empty(Host.errors);
     }
 
