@@ -98,13 +98,13 @@ public class AngsaChase : MonoBehaviour
             // waypoint even while tCurrentWaypoint is null.
             if (fDistance < 2f)
             {
+                tCurrentWaypoint = tWaypoint[iWaypointSwitch];
                 // Stops at the last index, so the goose keeps turning toward the final waypoint
                 // instead of going past the array.
                 if (iWaypointSwitch < iWaypointSwitchFinal - 1)
                 {
                     iWaypointSwitch++;
                 }
-                tCurrentWaypoint = tWaypoint[iWaypointSwitch];
             }
 
         }

@@ -12,6 +12,7 @@ public class EnemyNew : MonoBehaviour {
 	int iDoOnce2;
 	int iDoOnce3;
 	int iDoOnce4;
+	int iDoOnce5;
 
 	[Header("Timer")]
 	public float fWait;
@@ -161,6 +162,7 @@ public class EnemyNew : MonoBehaviour {
 					iEnemyMode = 4;
 
 					iDoOnce4++;
+					iDoOnce5 = 0;
 				}
 			}
 
@@ -169,6 +171,7 @@ public class EnemyNew : MonoBehaviour {
 			case 0:
 
 				iRandomNum = 0;
+				iDoOnce3 = 0;
 				isAttack = false;
 				isEnemyAttack = false;
 				isEnemyHit = false;
@@ -247,9 +250,13 @@ public class EnemyNew : MonoBehaviour {
 
 				if (iHeart == 0)
 				{
-					// Both coroutines start again every frame while the mode stays at 4.
-					StartCoroutine(ShakeCamera(0));
-					StartCoroutine(MinusHealth(0));
+					// iDoOnce5 starts the shake and the heart once per hit, though the mode stays at 4.
+					if (iDoOnce5 == 0)
+					{
+						StartCoroutine(ShakeCamera(0));
+						StartCoroutine(MinusHealth(0));
+						iDoOnce5++;
+					}
 				}
 
 				else
@@ -261,8 +268,12 @@ public class EnemyNew : MonoBehaviour {
 				iDoOnce4 = 0;
 				isEnemyHit = false;
 
-				StartCoroutine(ShakeCamera(0));
-				StartCoroutine(MinusHealth(0));
+				if (iDoOnce5 == 0)
+				{
+					StartCoroutine(ShakeCamera(0));
+					StartCoroutine(MinusHealth(0));
+					iDoOnce5++;
+				}
 
 				fWait += Time.deltaTime;
 				if (fWait >= 3)
@@ -290,12 +301,12 @@ public class EnemyNew : MonoBehaviour {
 
 				iDoOnce = 0;
 				iDoOnce2 = 0;
-				iDoOnce3 = 0;
 				iDoOnce4 = 0;
 				isEnemyHit = false;
 
 				isEnemyMove = false;
 
+				// iDoOnce3 is armed by case 0, so the Idle trigger is set once on entering this mode.
 				if (iDoOnce3 == 0)
 				{
 					aEnemy.SetTrigger ("Idle");
@@ -347,8 +358,8 @@ public class EnemyNew : MonoBehaviour {
 
 		float fT = 0;
 
-		// Shakes for about 0.5 s. Each step offsets y by up to fAmountShake, then snaps
-		// localPosition back to zero.
+		// Shakes for about 0.5 s. Each step offsets y by up to fAmountShake for a frame, then
+		// snaps localPosition back to zero.
 		while (fT < 0.5f)
 		{
 			fT += Time.deltaTime;
@@ -359,9 +370,9 @@ public class EnemyNew : MonoBehaviour {
 				tEnemyObject.transform.position.y + vShakePos.y,
 				tEnemyObject.transform.position.z);
 
-			tEnemyObject.localPosition = new Vector3 (0,0,0);
-
 			yield return new WaitForSeconds (fTime);
+
+			tEnemyObject.localPosition = new Vector3 (0,0,0);
 		}
 	}
 }

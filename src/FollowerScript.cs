@@ -10,9 +10,9 @@ public class FollowerScript : MonoBehaviour
 	{
 		if(followNow == true)
 		{
-			// Called every frame while following, so a new looping tween is started each frame on
-			// top of earlier ones.
+			// The looping tween goes on by itself, so the request is taken once.
 			transform.DOMove(target.position, 0.6f).SetLoops(-1, LoopType.Yoyo);
+			followNow = false;
 		}
 	}
 }

@@ -154,9 +154,9 @@ public class PlayerHealth : MonoBehaviour
             //Heart Animation
             if (isInsideTrigger == true && iDoOnce == 0)
             {
-                // Uses iHeart as the index before the decrement on exit, so the animated heart is
-                // the one at index iHeart; at full health that index must exist in aHearts.
-                aHearts[iHeart].SetTrigger("HeartDamage");
+                // The decrement comes on exit, so the heart about to be lost is at index iHeart - 1
+                // (the first one again once none is shown).
+                aHearts[Mathf.Max(iHeart - 1, 0)].SetTrigger("HeartDamage");
                 iDoOnce += 1;
             }
 
@@ -181,8 +181,8 @@ public class PlayerHealth : MonoBehaviour
                 // zero lifts it back above zero without adding a shown heart.
                 iHeartInternal += 1;
 
-                //Heart Animation
-                aHearts[iHeart].SetTrigger("HeartHeal");
+                //Heart Animation: the heart just filled, at index iHeart - 1
+                aHearts[Mathf.Max(iHeart - 1, 0)].SetTrigger("HeartHeal");
 
                 iDoOnce += 1;
             }
@@ -194,14 +194,15 @@ public class PlayerHealth : MonoBehaviour
 
             StartCoroutine(ShakeCamera(0f));
 
-            // Instant loss: takes one from both counts per heart animator, so with three animators
-            // iHeartInternal goes from 4 to 1 unless lowered earlier.
+            // Instant loss: takes one from both counts per heart animator, then empties the internal
+            // count so the lose state follows however many animators there are.
             for (int i = 0; i < aHearts.Length; i++)
             {
                 iHeart -= 1;
                 iHeartInternal -= 1;
                 aHearts[i].SetTrigger("HeartDamage");
             }
+            iHeartInternal = 0;
 
 
         }
@@ -236,6 +237,7 @@ public class PlayerHealth : MonoBehaviour
             iHeartInternal -= 1;
             aHearts[i].SetTrigger("HeartDamage");
         }
+        iHeartInternal = 0;
     }
 
     /// <summary>

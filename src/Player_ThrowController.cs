@@ -53,6 +53,11 @@ public class Player_ThrowController : MonoBehaviour {
 			sPlayerController.doAction = false;
 			goThrowLine.SetActive(false);
 			isThrowReady = false;
+			// A hit during the post-throw wait starts its own full second.
+			if (isThrowNow)
+			{
+				fWait = 0;
+			}
 			isThrowNow = false;
 			isThrow = false;
 			iDoOnce = 0;

@@ -128,7 +128,10 @@ public class Poster_Change : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        isInsideTrigger = false;
-        triggerObjects.isClose = false;
+        if (other.tag == "Player")
+        {
+            isInsideTrigger = false;
+            triggerObjects.isClose = false;
+        }
     }
 }

@@ -27,6 +27,7 @@ public class Poster_Effect : MonoBehaviour
     [Header("time to alpha")]
     public float fFadeAmount;
     private float fFadeTime;
+    private int iDoOnce;
 
     // Use this for initialization
     void Start()
@@ -56,6 +57,12 @@ public class Poster_Effect : MonoBehaviour
 
         else
         {
+            // The fade-out starts its own timer when layer 2 first reaches scale 1.
+            if (iDoOnce == 0)
+            {
+                fFadeTime = 0;
+                iDoOnce++;
+            }
             fFadeTime += Time.deltaTime * fFadeAmount;
 
             Color b = tk2dPosterFx02.GetComponent<tk2dSprite>().color;

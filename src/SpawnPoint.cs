@@ -148,6 +148,9 @@ public class SpawnPoint : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        isInTrigger = false;
+        if (other.tag == "Player")
+        {
+            isInTrigger = false;
+        }
     }
 }

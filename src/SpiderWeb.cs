@@ -140,15 +140,18 @@ public class SpiderWeb : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        isTrigger = false;
+        if (other.tag == "Player")
+        {
+            isTrigger = false;
 
-        if (sGetFireCracker.isPickUpFireBall)
-        {
-            tTriggerbubble01.gameObject.SetActive(false);
-        }
-        else
-        {
-            tTriggerBubble.gameObject.SetActive(false);
+            if (sGetFireCracker.isPickUpFireBall)
+            {
+                tTriggerbubble01.gameObject.SetActive(false);
+            }
+            else
+            {
+                tTriggerBubble.gameObject.SetActive(false);
+            }
         }
     }
 }

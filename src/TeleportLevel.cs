@@ -69,7 +69,9 @@ public class TeleportLevel : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other){
-		isInsideTrigger = false;
-		goGuiInfo.SetActive(true);
+		if (other.tag == "Player") {
+			isInsideTrigger = false;
+			goGuiInfo.SetActive(true);
+		}
 	}
 }

@@ -18,8 +18,8 @@ public class ThirdPersonCamera_Bandicoot : MonoBehaviour
 
     void LateUpdate()
     {
-        // Passes the quaternion z component, not an Euler angle, as the roll.
-        transform.rotation = Quaternion.Euler(fRotateX, fRotateY, transform.rotation.z); // rotate camera, cant rotate because z = 0, player ikut rotation z
+        // Keeps the camera's own roll angle.
+        transform.rotation = Quaternion.Euler(fRotateX, fRotateY, transform.eulerAngles.z); // rotate camera, cant rotate because z = 0, player ikut rotation z
       
         vTarget = new Vector3(target.position.x + fOffset, target.position.y, target.position.z); // target position x offset,supaya ia boleh gerak laju mengikut player
         vTarget.y = transform.position.y; // camera tak gerak, camera y still atas player

@@ -74,23 +74,10 @@ public class TriggerCutSceneCoffee : MonoBehaviour {
                     // The fade coroutine is started again each frame until alpha is exactly 1.
                     if (sFadeEffects.squareSprite.GetComponent<tk2dSprite>().color.a == 1)
                     {
-                         iSceneSwitch++;
-                    }
-                    else
-                    {
-                        StartCoroutine(sFadeEffects.FadeSprite(2));
-                    }
-                        
-                    break;
-
-                case 1:
-                    if (sFadeEffects.squareSprite.GetComponent<tk2dSprite>().color.a == 0)
-                    {
                         goCameraWalk.SetActive(false);
                         goCameraTalk.SetActive(true);
 
-                        // Characters are moved only after the screen is black and the fade-in has
-                        // reached 0 alpha.
+                        // Characters are moved while the screen is black, before the fade-in.
                         tIpin.position = tIpinPos.position;
                         tBelalang.position = tBelalangPos.position;
                         tMail.position = tMailPos.position;
@@ -103,7 +90,19 @@ public class TriggerCutSceneCoffee : MonoBehaviour {
                         tMail.rotation = tMailPos.rotation;
                         tFizi.rotation = tFiziPos.rotation;
                         tSusanti.rotation = tSusantiPos.rotation;
+
+                        iSceneSwitch++;
+                    }
+                    else
+                    {
+                        StartCoroutine(sFadeEffects.FadeSprite(2));
+                    }
                         
+                    break;
+
+                case 1:
+                    if (sFadeEffects.squareSprite.GetComponent<tk2dSprite>().color.a == 0)
+                    {
                         iSceneSwitch++;
                     }
                     else

@@ -335,7 +335,7 @@ public class cp04_scene03Manager : MonoBehaviour
 				// from then on.
 				goLoadCutSceneManager.SetActive(true);
 				sLoadLevelWithoutTrigger.isSceneLoader = true;
-				goDailogWithoutTrigger05.SetActive(true);
+				goDailogWithoutTrigger05.SetActive(false);
 			}
 			break;
 		}

@@ -272,23 +272,26 @@ public class dailogTrigger : MonoBehaviour
     }
     
     /// <summary>
-    /// Fires for any collider leaving, not just the player; resets every index, as a normal finish
-    /// does.
+    /// The player leaving resets every index, as a normal finish does; other colliders leave the
+    /// dialogue as it is.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
-        iInfoText = 0;
-        iCharacter = 0;
-        iAnimClip = 0;
-        iNameText = 0;
-        iFaceMask = 0;
-        iFaceCamera = 0;
-        iDailog = 0;
+        if (other.tag == "Player")
+        {
+            iInfoText = 0;
+            iCharacter = 0;
+            iAnimClip = 0;
+            iNameText = 0;
+            iFaceMask = 0;
+            iFaceCamera = 0;
+            iDailog = 0;
 
-        isInsideTrigger = false;
+            isInsideTrigger = false;
 
-        tk2dInfoText.text = string.Empty;
-        tk2dNameText.text = string.Empty;
+            tk2dInfoText.text = string.Empty;
+            tk2dNameText.text = string.Empty;
+        }
     }
     
     /// <summary>

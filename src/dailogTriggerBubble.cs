@@ -162,13 +162,27 @@ public class dailogTriggerBubble : MonoBehaviour
     
     void OnTriggerExit(Collider other)
     {
-        iInfoText = 0;
-        iDailog = 0;
+        if (other.tag == "Player")
+        {
+            // Walking out closes an open bubble as the last press would, and gives the controls back.
+            if (isInfoOut)
+            {
+                isNpcLook = false;
+                triggerObjects.isClose = false;
+                aDailogBubble.SetTrigger("DailogBubbleClose");
+                goController[0].GetComponent<Image>().enabled = true; // joystick background
+                goController[1].GetComponent<Image>().enabled = true; // joystick
+                goController[2].GetComponent<Image>().enabled = true; // jump button
+            }
 
-        isInfoOut = false;
-        isInsideTrigger = false;
+            iInfoText = 0;
+            iDailog = 0;
 
-        tk2dInfoText.text = string.Empty;
+            isInfoOut = false;
+            isInsideTrigger = false;
+
+            tk2dInfoText.text = string.Empty;
+        }
     }
     
     /// <summary>

@@ -131,15 +131,23 @@ public class dialogueTriggerOpah : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collider leaving resets the conversation, not only the player.
+    /// The player leaving resets the conversation and closes an open bubble.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
-        iInfoText = 0;
-        iDailog = 0;
-        isInfoOut = false;
-        isInsideTrigger = false;
-        tk2dInfoText.text = string.Empty;
+        if (other.tag == "Player")
+        {
+            if (isInfoOut)
+            {
+                triggerObjects.isClose = false;
+                aDailogBubble.gameObject.SetActive(false);
+            }
+            iInfoText = 0;
+            iDailog = 0;
+            isInfoOut = false;
+            isInsideTrigger = false;
+            tk2dInfoText.text = string.Empty;
+        }
     }
 
     IEnumerator WaitTimeReset()

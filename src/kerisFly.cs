@@ -24,6 +24,7 @@ public class kerisFly : MonoBehaviour {
     [Header("Camera")]
     public Transform tCamera;
     public float fAmountShake;
+    Vector3 vCameraPos;
 
     [Header("Keris")]
     public Transform tKeris;
@@ -80,6 +81,7 @@ public class kerisFly : MonoBehaviour {
                 // Shake grows in steps as the portal builds: 0.1, then 0.3 after 1 s, then 0.5
                 // after a further 2 s.
                 fAmountShake = 0.1f;
+                vCameraPos = tCamera.position;
                 isCameraShake = true;
                 isPortalOpen = true;
                 isKerisFloatDone = false;
@@ -145,10 +147,10 @@ public class kerisFly : MonoBehaviour {
     {
         if (isCameraShake)
         {
-            // Offsets are added to the current position and never undone, so the camera drifts
-            // further the longer shaking lasts.
+            // Each frame's offset is taken from where the camera stood when the shake began, so
+            // the camera trembles in place instead of drifting.
             Vector2 randomPos = Random.insideUnitCircle * fAmountShake;
-            tCamera.position = new Vector3(tCamera.position.x + randomPos.x, tCamera.position.y + randomPos.y, tCamera.position.z);
+            tCamera.position = new Vector3(vCameraPos.x + randomPos.x, vCameraPos.y + randomPos.y, vCameraPos.z);
         }
     }
 }

@@ -82,14 +82,17 @@ public class Trigger_BatuBelah : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any collider leaving, not only the player, resets every flag and the timer.
+    /// The player leaving resets every flag and the timer.
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
-        fWait = 0;
-        isInsideTrigger = false;
-        isLookAtBatu = false;
-        isNearBatuBelah = false;
+        if (other.tag == "Player")
+        {
+            fWait = 0;
+            isInsideTrigger = false;
+            isLookAtBatu = false;
+            isNearBatuBelah = false;
+        }
     }
 }
 
@@ -158,18 +161,18 @@ public class Trigger_MatJenin : MonoBehaviour
 
             if (isInsideTrigger && gameObject.tag == sTriggerName && !isInfoOut)
             {
-                // iDoOnce is never reset, so the open animation and the one-second count run only
-                // on the first entry per scene load.
+                // iDoOnce is never reset, so the open animation plays only on the first entry per
+                // scene load.
                 if (iDoOnce == 0)
                 {
                     aInfoOut.SetTrigger("infoOpen");
-                    isLookAtJenin = true;
                     ++iDoOnce;
                 }
                 
                 // Runs on every entry even after the first, so index 2 is shown again without the
-                // open animation on re-entry.
+                // open animation on re-entry, and the one-second count goes on from where it was.
                 goInfoCharacter[2].SetActive(true);
+                isLookAtJenin = true;
 
                 goController[0].GetComponent<Image>().enabled = false;
                 goController[1].GetComponent<Image>().enabled = false;
@@ -181,14 +184,17 @@ public class Trigger_MatJenin : MonoBehaviour
     }
 
     /// <summary>
-    /// fWait is not reset here, so a later isLookAtJenin would finish at once; isLookAtJenin is
-    /// only set on the first entry.
+    /// The player leaving pauses the count; fWait is not reset here, so it goes on at the next
+    /// entry.
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
-        isInsideTrigger = false;
-        isLookAtJenin = false;
-        isNearMatJenin = false;
+        if (other.tag == "Player")
+        {
+            isInsideTrigger = false;
+            isLookAtJenin = false;
+            isNearMatJenin = false;
+        }
     }
 }
 
@@ -992,13 +998,15 @@ public class cp02_scene01Manager : MonoBehaviour {
 
             case 3:
                 goDailogBox.SetActive(true);
-                // Repeats every frame while the dialog is on text 2, so StartWalk is started again
-                // each of those frames.
+                // Repeats every frame while the dialog is on text 2; iDoOnce starts the walk once.
                 if (sDailogWithoutTrigger01.iInfoText == 2)
                 {
                     sDailogWithoutTrigger01.dialogueBlackSquare.SetActive(false);
-                    StartCoroutine(sMailWalking.StartWalk());
-                    
+                    if (iDoOnce == 0)
+                    {
+                        StartCoroutine(sMailWalking.StartWalk());
+                        ++iDoOnce;
+                    }
                 }
 
                 if (sDailogWithoutTrigger01.isInfoOut == false)
@@ -1018,7 +1026,11 @@ public class cp02_scene01Manager : MonoBehaviour {
                     // Set before StartWalk runs below so the walk heads to waypoint 1.
                     sMailWalking.iWaypointSwitch = 1;
 
-                    StartCoroutine(sBirdWaypoint.StartFly());
+                    if (iDoOnce == 0)
+                    {
+                        StartCoroutine(sBirdWaypoint.StartFly());
+                        ++iDoOnce;
+                    }
                 }
 
                 // Leaves this state as soon as the dialog is hidden; if already hidden on first

@@ -148,8 +148,8 @@ public class questBoxTrigger : MonoBehaviour {
 
     void AudioManager()
     {
-        // OnTriggerStay increments every physics step, so the jingle plays only on the exact frame
-        // the count equals 1; a count already past 1 never plays it.
+        // OnTriggerStay raises the count to 1 however many physics steps come before this frame,
+        // so the jingle plays once.
         if (iPuzzleCorrect == 1)
         {
             SoundManager.instance.PlayJingle(aPuzzleCorrect);
@@ -169,7 +169,7 @@ public class questBoxTrigger : MonoBehaviour {
         {
             if (gameObject.tag == sTriggerName[0] && gameObject.tag != sTriggerName[1] && gameObject.tag != sTriggerName[2])
             {
-                iPuzzleCorrect++;
+                iPuzzleCorrect = Mathf.Max(iPuzzleCorrect, 1);
                 isBox1In = true;
                 goGlowYellow.SetActive(false);
                 goBoxGlowYellow.SetActive(false);
@@ -183,7 +183,7 @@ public class questBoxTrigger : MonoBehaviour {
         {
             if (gameObject.tag != sTriggerName[0] && gameObject.tag == sTriggerName[1] && gameObject.tag != sTriggerName[2])
             {
-                iPuzzleCorrect++;
+                iPuzzleCorrect = Mathf.Max(iPuzzleCorrect, 1);
                 isBox2In = true;
                 goGlowGreen.SetActive(false);
                 goBoxGlowGreen.SetActive(false);
@@ -197,7 +197,7 @@ public class questBoxTrigger : MonoBehaviour {
         {
             if (gameObject.tag != sTriggerName[0] && gameObject.tag != sTriggerName[1] && gameObject.tag == sTriggerName[2])
             {
-                iPuzzleCorrect++;
+                iPuzzleCorrect = Mathf.Max(iPuzzleCorrect, 1);
                 isBox3In = true;
                 goGlowPurple.SetActive(false);
                 goBoxGlowPurple.SetActive(false);

@@ -86,6 +86,12 @@ public class questChestTrigger : MonoBehaviour {
         {
             if (isObjectiveComplete)
             {
+                // The unlock sound plays once, when the objective is first complete.
+                if (iUnlockChest == 0)
+                {
+                    iUnlockChest++;
+                }
+
                 fShakeTime += Time.deltaTime;
                 if (fShakeTime > fShakeTimeAmount)
                 {

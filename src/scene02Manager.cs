@@ -221,8 +221,9 @@ public class scene02Manager : MonoBehaviour
             sThirdPersonCamera.target = tCharacterCamera[0];
 
             // The hide-and-seek character is done only when its waypoint index has passed the
-            // final index and it has stopped running.
-            if (sRamboHideAndSeek.iWaypointSwitch > sRamboHideAndSeek.iWaypointSwitchFinal && sRamboHideAndSeek.isRun == false)
+            // final index and it has run to that waypoint and stopped.
+            if (sRamboHideAndSeek.iWaypointSwitch > sRamboHideAndSeek.iWaypointSwitchFinal && sRamboHideAndSeek.isRun == false &&
+                Vector3.Distance(sRamboHideAndSeek.tNpcRembo.position, sRamboHideAndSeek.tWaypoint[sRamboHideAndSeek.iWaypointSwitch].position) < 2)
             {
                 goTriggerDailogBubble01.SetActive(false);
                 goTriggerDailogBubble02.SetActive(true);

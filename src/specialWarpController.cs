@@ -158,12 +158,12 @@ public class specialWarpController : MonoBehaviour {
 			angle = Mathf.Clamp(angle, -maxRotation, maxRotation);
 		}
 		else if(angle < 0){
-			// With no input the angle moves back to zero by half the turning rate per step and may
-			// pass slightly beyond zero.
-			angle += 0.5f * turningRate;
+			// With no input the angle moves back to zero by half the turning rate per step and stops
+			// at zero.
+			angle = Mathf.Min(angle + 0.5f * turningRate, 0f);
 		}
 		else if (angle > 0) {
-			angle -= 0.5f * turningRate;
+			angle = Mathf.Max(angle - 0.5f * turningRate, 0f);
 		}
 		model.rotation = Quaternion.Euler (0f, 0f, angle);
 	}

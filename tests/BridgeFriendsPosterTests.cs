@@ -209,6 +209,12 @@ public class BridgeFriendsPosterTests : GameTest
         });
         var mp = m.sManagePoster;
         Host.Seconds(1f); Next(); // the opening dialogue
+        Poster_Change poster = mp.sPosterMiniGame[0];
+        Act(poster); // a look through the poster camera
+        Assert.True(poster.tCameraPoster.gameObject.activeSelf && !pads[0].GetComponent<Image>().enabled);
+        Exit(poster, talkButton.transform); Press("Action"); // another collider leaving; the next press comes back
+        Assert.True(poster.goCameraPlayer.activeSelf && pads[0].GetComponent<Image>().enabled);
+        Exit(poster, player);
         ActIn(m.sDailogWithTrigger05); Next(); // the talk that opens the portal
         Host.Frame(); ActIn(m.sTeleportLevel); Host.Seconds(1f);
         Click(gui, mp.sTutorial.goNextButton[0].transform.position);

@@ -136,6 +136,8 @@ public class CameraHouseWalkerTests : GameTest
         });
         Host.Frame();
         goose.isGameStart = true;
+        Host.Frame();
+        Assert.Same(goose.tWaypoint[0], goose.tCurrentWaypoint);
         Host.Seconds(0.5f);
         Near(Vector3.zero, villager.transform.position);
         Assert.True(fizi.goSmokeWalk.activeSelf && fizi.aNPCVilliger.triggers.Contains("animWalk"));
@@ -218,8 +220,11 @@ public class CameraHouseWalkerTests : GameTest
         Assert.InRange(square.color.a, 0.1f, 0.9f);
         Assert.False(c.goJoystickBG.GetComponent<Image>().enabled || c.goActionbutton.GetComponent<Image>().enabled || c.goPauseMenuButton.activeSelf);
         Near(Vector3.zero, who[0].position);
+        Host.Seconds(0.6f); // black, and the fade-in just begun: they are already moved
+        Assert.InRange(square.color.a, 0.8f, 0.99f);
+        Near(spot[0].position, who[0].position);
 
-        Host.Seconds(2.5f);
+        Host.Seconds(1.9f);
         Assert.Equal(0f, square.color.a);
         Assert.Equal("CameraTalk", Shown(c.goCameraWalk, c.goCameraTalk));
         for (int i = 0; i < 5; i++) { Near(spot[i].position, who[i].position); Assert.True(who[i].rotation == spot[i].rotation); }

@@ -75,11 +75,11 @@ public class ChapterFourTests : GameTest
         return r;
     }
 
-    // The boss-fight player: hearts (4 animators: a hit at full health animates index iHeart), the
+    // The boss-fight player: hearts (one animator each: a hit at full health animates index 2), the
     // throw controller, its throw point, and the throwable prefab kept out of the scene.
     void Fighter()
     {
-        health = player.gameObject.AddComponent<PlayerHealth>(); health.iHeartAmount = 3; health.aHearts = Anims(4);
+        health = player.gameObject.AddComponent<PlayerHealth>(); health.iHeartAmount = 3; health.aHearts = Anims(3);
         health.sTriggerName = new[] { "EnemyAttack", "Heart", "Water" }; health.goHeart = new[] { Obj("H"), Obj("H"), Obj("H") };
         health.aUpin = Add<Animator>("Upin"); health.tCamera = Obj("Cam").transform; health.hitSound = new[] { Clip("Hit", 1), Clip("Ouch", 1) };
         thrower = player.gameObject.AddComponent<Player_ThrowController>(); thrower.sPlayerHealth = health; thrower.goThrowLine = Off("Line");
@@ -234,7 +234,8 @@ public class ChapterFourTests : GameTest
         // a stone; a hit; a hit while recovering; one after; one more; one at zero
         float[] waits = { 0, 0, 1, 3.1f, 3.1f, 3.1f }; int[] hearts = { 3, 2, 2, 1, 0, 0 };
         for (int i = 0; i < 6; i++) { Host.Seconds(waits[i]); Enter(boss, i == 0 ? rock : ball); Host.Frame(); Assert.Equal(hearts[i], boss.iHeart); }
-        Assert.True(boss.iEnemyMode == 4 && boss.aHearts[0].triggers.Contains("HeartDamage"));
+        Assert.Equal(4, boss.iEnemyMode);
+        Assert.All(boss.aHearts, a => Assert.Equal(new[] { "HeartDamage" }, a.triggers)); // once per hit, not once a frame
         Assert.Equal(3, boss.aEnemy.triggers.FindAll(t => t == "Hit").Count);
         Assert.Empty(Host.errors);
     }

@@ -115,13 +115,14 @@ public class DialogueTests : GameTest
     [Fact]
     public void Job5_ActionOpensDialogue_ClicksStepLines_CloseGivesControlsBack()
     {
-        Open(2);
+        dailogTrigger d = Open(2);
         Assert.Equal("H", info.text);
         Host.Seconds(0.5f);
         AssertBox(true);
         Assert.True(triggerObjects.isClose);
         AssertLine(0, "Hi Upin");
         Next();
+        Exit(d, button); // another collider leaving keeps the dialogue where it is
         AssertLine(1, "Let's play");
         Assert.Equal(new[] { click }, sound.played);
         Next();
@@ -184,6 +185,9 @@ public class DialogueTests : GameTest
         Assert.True(!bubble.isInfoOut && Shown(bubble.goController));
         Host.Seconds(0.6f);
         Assert.True(bubble.tk2dInfoText.text == "" && npc.position != at);
+        ActionIn(bubble); Exit(bubble, player); // open again, then walk out
+        Assert.Equal("DailogBubbleClose", bubble.aDailogBubble.triggers.Last());
+        Assert.True(!triggerObjects.isClose && Shown(bubble.goController));
         Assert.Empty(Host.errors);
     }
 

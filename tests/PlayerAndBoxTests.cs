@@ -162,6 +162,8 @@ public class PlayerAndBoxTests : GameTest
         Assert.Contains("chestOpen", chest.animTresureChest.triggers);
         Answer(m.sDailogWithoutTrigger4);
         Assert.Contains("AnimKeris", keris.aKeris.triggers);
+        Until(() => keris.isKerisDown);
+        Assert.True(keris.tCamera.position.magnitude <= 0.5f, "the portal's shake drifted the camera to " + keris.tCamera.position);
         Until(() => SceneManager.GetActiveScene().name == "00_CutSceneManager");
         SoundManager s = SoundManager.instance;
         Assert.Contains(m.kerisSound, s.jingleSource.played);
@@ -179,13 +181,14 @@ public class PlayerAndBoxTests : GameTest
         Host.Frame();
         Touch(h, "Enemy");
         Assert.Equal(2, h.iHeart);
-        Assert.Equal("HeartDamage", h.aHearts[3].triggers.Single());
+        Assert.Equal("HeartDamage", h.aHearts[2].triggers.Single());
         Assert.NotEmpty(SoundManager.instance.soundSource.played);
         Touch(h, "Heart");
         Assert.Equal(3, h.iHeart);
-        Assert.Equal("HeartHeal", h.aHearts[3].triggers.Last());
+        Assert.Equal("HeartHeal", h.aHearts[2].triggers.Last());
 
         Enter(water, p); Host.Seconds(0.5f);
+        Exit(water, Box("Stone", Vector3.zero)); // another collider leaving does not stop the way back
         Assert.False(water.goJoystickBG.GetComponent<Image>().enabled);
         Assert.Equal(0f, GameObject.Find("Splash(Clone)").transform.position.y);
         Host.Seconds(0.6f); Exit(water, p);
@@ -359,13 +362,14 @@ public class PlayerAndBoxTests : GameTest
         return root;
     }
 
-    // Wire gives four heart animators: a hit at full health animates aHearts[3].
+    // One heart animator per heart: a hit at full health animates aHearts[2].
     PlayerHealth Health()
     {
         Player(Vector3.zero);
         PlayerHealth h = p.gameObject.AddComponent<PlayerHealth>();
         h.sTriggerName = new[] { "Enemy", "Heart", "InstantLose" };
         h.iHeartAmount = 3;
+        h.aHearts = Enumerable.Range(0, 3).Select(i => Obj("Heart" + i).AddComponent<Animator>()).ToArray();
         h.isShow = true;
         return Wire(h);
     }

@@ -103,9 +103,11 @@ public class SceneFlowTests : GameTest
         Enter(r, p); Press("Action"); // found once: he runs to his next spot
         Until(() => r.isRun); Until(() => !r.isRun);
         Assert.InRange(Vector3.Distance(r.tNpcRembo.position, r.tWaypoint[1].position), 0f, 2f);
-        Exit(r, p); Enter(r, p); Press("Action"); // found at the last spot
+        Exit(r, p); Enter(r, p); Press("Action"); // found at the last spot: he runs to the end first
         Host.Frame();
-        Assert.True(On(m.goNextScene) && On(m.goTriggerDailogBubble02));
+        Assert.False(On(m.goNextScene));
+        Until(() => On(m.goNextScene));
+        Assert.True(On(m.goTriggerDailogBubble02) && Vector3.Distance(r.tNpcRembo.position, r.tWaypoint[2].position) < 2f);
         Assert.Equal(new[] { false, false, true }, Array.ConvertAll(h.goHint, On));
         Host.Seconds(3.1f);
         Assert.False(On(m.tCharacterCamera[1].gameObject));

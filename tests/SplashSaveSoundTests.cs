@@ -108,6 +108,8 @@ public class SplashSaveSoundTests : GameTest
         Action(opah, player, false);
         Assert.True(items.goStoryWindow.activeSelf && !opah.aDailogBubble.gameObject.activeSelf);
         for (int i = 0; i < 6; i++) Assert.Equal(i == 0 || i == 4, items.goStoryButton[i].activeSelf);
+        Host.Seconds(0.6f); Action(opah, player, true); Exit(opah, player); // open again, then walk out
+        Assert.True(!opah.aDailogBubble.gameObject.activeSelf && !triggerObjects.isClose);
         Assert.Empty(Host.errors);
     }
 

@@ -122,6 +122,8 @@ public class WarpAndChapterOneTests : GameTest
         Enter(friends[0], ship); Host.Step(30);
         Assert.Equal(120f, mover.levelMoveSpeed);
         Assert.True(friends[0].transform.position.x > 1f); // it follows the ship
+        Host.Step(30);
+        Assert.True(friends[0].transform.position.x < 0.5f); // and swings back: one looping tween
 
         Assert.True(rock.activeInHierarchy); // spawned
         Enter(hp, rock.transform); Exit(hp, rock.transform); Host.Frame();
@@ -192,7 +194,7 @@ public class WarpAndChapterOneTests : GameTest
         Assert.Same(view[1], m.sThirdPersonCamera.target);
         Next(1);
 
-        Enter(jenin, player); Host.Seconds(1.1f);
+        Enter(jenin, player); Host.Seconds(0.5f); Exit(jenin, player); Enter(jenin, player); Host.Seconds(0.6f); // out and back in
         Assert.Same(view[2], m.sThirdPersonCamera.target);
         Assert.Equal(new[] { "infoOpen", "infoClose" }, jenin.aInfoOut.triggers);
         Host.Seconds(3.1f);
@@ -222,8 +224,9 @@ public class WarpAndChapterOneTests : GameTest
             m.sLoadLevelWithoutTrigger = Loader("Cutscene2");
             Filled(walk); Filled(m);
         });
-        Host.Seconds(0.5f); Next(3); Host.Seconds(1.2f); // the third line walks the player to the first node
-        Assert.True(m.sMailWalking.aCharacter.triggers.Contains("pushing") && player.transform.position.z > 7f);
+        Host.Seconds(0.5f); Next(2); Host.Seconds(1.2f); // the third line walks the player to the first node
+        Assert.True(m.sMailWalking.aCharacter.triggers.Count(t => t == "pushing") == 1 && player.transform.position.z > 7f);
+        Next(1);
 
         ActionIn(m.sDailogWithoutTrigger02, player); Next(4); // its fourth line sends the bird off
         Host.Seconds(2.5f);
