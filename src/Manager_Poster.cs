@@ -53,11 +53,11 @@ public class Manager_Poster : MonoBehaviour
         // 0 as "no record yet".
         fRecord = PlayerPrefs.GetFloat("FinalTimer");
 
-        int minutes = Mathf.FloorToInt(fRecord * 60F) % 60;
-        int seconds = Mathf.FloorToInt(fRecord + minutes / 60) % 60;
-        int hours = Mathf.FloorToInt(fRecord + seconds / 60) / 60 % 60;
+        int sixtieths = Mathf.FloorToInt(fRecord * 60F) % 60;
+        int seconds = Mathf.FloorToInt(fRecord + sixtieths / 60) % 60;
+        int minutes = Mathf.FloorToInt(fRecord + seconds / 60) / 60 % 60;
 
-        tk2dRecord.text = string.Format("{0:00}'{1:00}'{2:00}", hours, seconds, minutes);
+        tk2dRecord.text = string.Format("{0:00}'{1:00}'{2:00}", minutes, seconds, sixtieths);
         tk2dRecord.Commit();
     }
 
@@ -95,11 +95,11 @@ public class Manager_Poster : MonoBehaviour
         {
             ftimer += Time.deltaTime;
 
-            int minutes = Mathf.FloorToInt(ftimer * 60F) % 60;
-            int seconds = Mathf.FloorToInt(ftimer + minutes / 60) % 60;
-            int hours = Mathf.FloorToInt(ftimer + seconds / 60) / 60 % 60;
+            int sixtieths = Mathf.FloorToInt(ftimer * 60F) % 60;
+            int seconds = Mathf.FloorToInt(ftimer + sixtieths / 60) % 60;
+            int minutes = Mathf.FloorToInt(ftimer + seconds / 60) / 60 % 60;
 
-            tk2dTimer.text = string.Format("{0:00}'{1:00}'{2:00}", hours, seconds, minutes);
+            tk2dTimer.text = string.Format("{0:00}'{1:00}'{2:00}", minutes, seconds, sixtieths);
             tk2dTimer.Commit();
         }
 

@@ -46,13 +46,13 @@ public class Poster_Effect : MonoBehaviour
         {
             fFadeTime += Time.deltaTime * fFadeAmount;
 
-            Color a = tk2dPosterFx01.GetComponent<tk2dSprite>().color;
-            a.a = Mathf.Lerp(0, 1, fFadeTime);
-            tk2dPosterFx01.GetComponent<tk2dSprite>().color = a;
+            Color cPosterFx01 = tk2dPosterFx01.GetComponent<tk2dSprite>().color;
+            cPosterFx01.a = Mathf.Lerp(0, 1, fFadeTime);
+            tk2dPosterFx01.GetComponent<tk2dSprite>().color = cPosterFx01;
 
-            Color b = tk2dPosterFx02.GetComponent<tk2dSprite>().color;
-            b.a = Mathf.Lerp(0, 1, fFadeTime);
-            tk2dPosterFx02.GetComponent<tk2dSprite>().color = b;
+            Color cPosterFx02 = tk2dPosterFx02.GetComponent<tk2dSprite>().color;
+            cPosterFx02.a = Mathf.Lerp(0, 1, fFadeTime);
+            tk2dPosterFx02.GetComponent<tk2dSprite>().color = cPosterFx02;
         }
 
         else
@@ -65,9 +65,9 @@ public class Poster_Effect : MonoBehaviour
             }
             fFadeTime += Time.deltaTime * fFadeAmount;
 
-            Color b = tk2dPosterFx02.GetComponent<tk2dSprite>().color;
-            b.a = Mathf.Lerp(1, 0, fFadeTime);
-            tk2dPosterFx02.GetComponent<tk2dSprite>().color = b;
+            Color cPosterFx02 = tk2dPosterFx02.GetComponent<tk2dSprite>().color;
+            cPosterFx02.a = Mathf.Lerp(1, 0, fFadeTime);
+            tk2dPosterFx02.GetComponent<tk2dSprite>().color = cPosterFx02;
 
             if (tPosterFx02.localScale == vPosterFX02)
             {

@@ -13,7 +13,7 @@ public class ProfileValueSetter : MonoBehaviour
     public string localSceneName;
     public float localPlayerTimer;
 
-    Scene thisSceneName;
+    Scene thisScene;
 
     public bool isPaused;
 
@@ -23,8 +23,8 @@ public class ProfileValueSetter : MonoBehaviour
         // Continue timing from the total carried over from the previous scene so play time
         // accumulates across scenes.
         localPlayerTimer = ProfileManager.instance.totalPlayTime;
-        thisSceneName = SceneManager.GetActiveScene();
-        localSceneName = thisSceneName.name;
+        thisScene = SceneManager.GetActiveScene();
+        localSceneName = thisScene.name;
 
         ProfileManager.instance.chapterNumber = localChapterNum;
         ProfileManager.instance.chapterName = localChapterName;
@@ -45,16 +45,16 @@ public class ProfileValueSetter : MonoBehaviour
         ProfileManager.instance.totalPlayTime = localPlayerTimer;
     }
 
-    void OnApplicationPause(bool isPaused)
+    void OnApplicationPause(bool pauseStatus)
     {
         // Saves when the app is sent to the background, since it may be closed without returning.
-        if (isPaused)
+        if (pauseStatus)
         {
             Debug.Log("Application is paused");
 
             localPlayerTimer = ProfileManager.instance.totalPlayTime;
-            thisSceneName = SceneManager.GetActiveScene();
-            localSceneName = thisSceneName.name;
+            thisScene = SceneManager.GetActiveScene();
+            localSceneName = thisScene.name;
 
             ProfileManager.instance.chapterNumber = localChapterNum;
             ProfileManager.instance.chapterName = localChapterName;

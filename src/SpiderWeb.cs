@@ -98,17 +98,17 @@ public class SpiderWeb : MonoBehaviour
         {
             fAlphaTime += Time.deltaTime;
             //Change Alpha
-            Color cAlphaBoxBlack5 = goWeb.GetComponent<Renderer>().material.color;
+            Color cWebColor = goWeb.GetComponent<Renderer>().material.color;
             // Alpha reaches 0 once fAlphaTime * fAlphaSpeed is 1 or more; a speed of 0.5 takes two
             // seconds. Lerp clamps, so the value then stays exactly 0.
-            cAlphaBoxBlack5.a = Mathf.Lerp(1.0f, 0.0f, fAlphaTime * fAlphaSpeed);
-            goWeb.GetComponent<Renderer>().material.color = cAlphaBoxBlack5;
+            cWebColor.a = Mathf.Lerp(1.0f, 0.0f, fAlphaTime * fAlphaSpeed);
+            goWeb.GetComponent<Renderer>().material.color = cWebColor;
             
             for (int i = 0; i < goFire.Length; i++)
             {
-                Color cAlphaBoxBlack6 = goFire[i].GetComponent<tk2dSprite>().color;
-                cAlphaBoxBlack6.a = Mathf.Lerp(1.0f, 0.0f, fAlphaTime * fAlphaSpeed);
-                goFire[i].GetComponent<tk2dSprite>().color = cAlphaBoxBlack6;
+                Color cFireColor = goFire[i].GetComponent<tk2dSprite>().color;
+                cFireColor.a = Mathf.Lerp(1.0f, 0.0f, fAlphaTime * fAlphaSpeed);
+                goFire[i].GetComponent<tk2dSprite>().color = cFireColor;
             }
 
             // Turning off this object stops its Update, which ends the fade for good.

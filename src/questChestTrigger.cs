@@ -55,7 +55,7 @@ public class questChestTrigger : MonoBehaviour {
 
     [Header("Game Camera")]
     public bool isCameraToChest;
-    float iTimeCameraToChest;
+    float fTimeCameraToChest;
     int iShakeOnce;
 
     [Header("Audio Time Complete Objective")]
