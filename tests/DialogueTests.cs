@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 5, 6, 7, 10 (dialogues, bubbles, info zones); rules of line indices and closing; issue 9's slips.
+// Jobs 5, 6, 7, 10 (dialogues, bubbles, info zones); rules of line indices, closing and leaving.
 public class DialogueTests : GameTest
 {
     static readonly string[] bm = { "Hai Upin", "Jom main", "Nanti dulu" }, eng = { "Hi Upin", "Let's play", "Wait a bit" };
@@ -280,10 +280,10 @@ public class DialogueTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // Issue 9, item 2: leaving the zone with the box open restarts the lines at 0; the character
-    // and its animation trigger must restart with them.
+    // Leaving the zone with the box open restarts the lines at 0; the character and its animation
+    // trigger restart with them.
     [Fact]
-    public void Issue9_ExitMidDialogue_RestartsCharacterAnimationWithLines()
+    public void ExitMidDialogue_RestartsCharacterAnimationWithLines()
     {
         dailogTrigger d = Open(3);
         Next();
@@ -298,10 +298,10 @@ public class DialogueTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // Issue 9, item 3: Jenin's face (layer renderJenin alone) is framed wide in the scripted
-    // dialogue too, as dailogTrigger frames it.
+    // Jenin's face (layer renderJenin alone) is framed wide in the scripted dialogue too, as
+    // dailogTrigger frames it.
     [Fact]
-    public void Issue9_ScriptedDialogue_FramesJeninsFaceWide()
+    public void ScriptedDialogue_FramesJeninsFaceWide()
     {
         Host.Build(() => { Scene(); Dialogue<dailogWithoutTrigger>("Untagged", 1).isBoxOut = true; });
         Host.Frame();

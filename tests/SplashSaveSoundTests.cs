@@ -183,7 +183,7 @@ public class SplashSaveSoundTests : GameTest
         Assert.Empty(Host.errors);
     }
 
-    // Issue 9 slip 1: chapter 0 was stored as "Chapter 1" and read back as 1.
+    // Chapter 0 is stored as "Prologue" and read back as 0.
     [Fact]
     public void ChapterZero_SavedAsPrologue_ReadBackAsZero()
     {
